@@ -1,0 +1,1 @@
+public enum StackColor { YELLOW, GREEN, BLUE, RED }
