@@ -16,7 +16,7 @@ public class GameTests
     {
         File.Delete("prefs.txt");
         System.Console.SetOut(output);
-        Random.InitState(3);
+        Random.InitState(32);
         Program.Start();
     }
 
@@ -28,11 +28,17 @@ public class GameTests
             Program.Command(command);
     }
 
-    /// <summary>Shoots until the top block is red, then lands on it; returns the round's score.</summary>
+    /// <summary>Repeats the command, a bounded number of times, until the top block is red.</summary>
+    private static void RunUntilTopIsRed(string command)
+    {
+        for (int times = 0; times < 50 && Column.GetChild(0).tag != "red"; times++)
+            Run(command);
+    }
+
+    /// <summary>Lands on the first red top block; returns the round's score.</summary>
     private static string LoseRound()
     {
-        while (Column.GetChild(0).tag != "red")
-            Run("tap");
+        RunUntilTopIsRed("tap");
         Run("land");
         return Program.game.roundScore.text;
     }
@@ -121,17 +127,18 @@ public class GameTests
         Assert.Equal(10, Column.childCount);
         Assert.Same(second, Column.GetChild(0));
         Assert.Equal(0, second.position.y, 3);
+
+        Run(Enumerable.Repeat("tap", 9).ToArray());
+        Assert.Equal("10", Program.game.currentScore.text);
     }
 
     [Fact]
     public void LandingScoresUntilARedBlockEndsTheRound()
     {
-        Run("play", "tap", "tap", "tap");
-        while (Column.GetChild(0).tag == "red")
-            Run("tap");
-        int score = int.Parse(Program.game.currentScore.text);
-        Run("land");
-        Assert.Equal((score + 1).ToString(), Program.game.currentScore.text);
+        Run("play");
+        int aboveRed = Enumerable.Range(0, 10).TakeWhile(i => Column.GetChild(i).tag != "red").Count();
+        RunUntilTopIsRed("land");
+        Assert.Equal(aboveRed.ToString(), Program.game.currentScore.text);
 
         Printed();
         string best = LoseRound();
