@@ -73,7 +73,7 @@ public static class Program
     }
 
     /// <summary>The player comes down on the column's top block; each gets the other's contact.</summary>
-    private static void Land()
+    public static void Land()
     {
         GameObject player = GameObject.FindWithTag("Player");
         if (player == null || !game.stackCollection.gameObject.activeSelf)
@@ -84,7 +84,7 @@ public static class Program
     }
 
     /// <summary>Runs 60 frames a second; a bullet that has come down to y 0 hits the column's top block.</summary>
-    private static void Run(float seconds)
+    public static void Run(float seconds)
     {
         for (int frame = 0; frame < seconds * 60; frame++)
         {

@@ -8,7 +8,7 @@ public class BulletController : MonoBehaviour
         Destroy(this.gameObject);
         // A block hit by a bullet is counted with destroy false, so even a red block scores here
         // and does not end the round.
-        if (collision.gameObject.tag != "Player")
+        if (collision.gameObject.tag != "Player" && GameObject.FindWithTag("Player") != null)
         {
             Destroy(collision.gameObject);
 

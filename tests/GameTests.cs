@@ -155,7 +155,11 @@ public class GameTests
         Assert.Equal(best, game.roundScore.text);
 
         Run("retry");
-        Assert.True(int.Parse(LoseRound()) < int.Parse(best));
+        RunUntilTopIsRed("tap");
+        Program.Land();
+        Program.Run(0.5f);
+        Run("tap");
+        Assert.True(int.Parse(Program.game.roundScore.text) < int.Parse(best));
         Assert.Equal(best, Program.game.highscore.text);
     }
 
