@@ -62,9 +62,9 @@ public class GameplayController : MonoBehaviour
 
     private void OnFingerTap(LeanFinger finger)
     {
-        Transform bullet1 = Instantiate(bullet, GameObject.FindWithTag("Shotpoint").transform.position, Quaternion.identity);
+        Transform newBullet = Instantiate(bullet, GameObject.FindWithTag("Shotpoint").transform.position, Quaternion.identity);
         // Shots travel from the shot point to world y = 0 in 0.2 seconds.
-        bullet1.DOMoveY(0, .2f);
+        newBullet.DOMoveY(0, .2f);
     }
 
     public void rebuildStack()
