@@ -69,10 +69,9 @@ public class GameplayController : MonoBehaviour
 
     public void rebuildStack()
     {
-        Vector3 vector3 = stackCollection.position;
         // A zero-duration tween moves the column up at once, making room for the new block below
         // it.
-        stackCollection.DOMoveY(vector3.y + stackHeight, 0);
+        stackCollection.DOMoveY(stackCollection.position.y + stackHeight, 0);
 
         Vector3 position = new Vector3(0, lastPosition);
         position.y = lastPosition - stackHeight;
@@ -133,6 +132,6 @@ public class GameplayController : MonoBehaviour
             SecPlayerPrefs.SecurePlayerPrefs.SetInt("highscore", score);
         }
 
-        highscore.text = (SecPlayerPrefs.SecurePlayerPrefs.GetInt("highscore")).ToString();
+        highscore.text = SecPlayerPrefs.SecurePlayerPrefs.GetInt("highscore").ToString();
     }
 }
